@@ -1,0 +1,16 @@
+using System;
+using System.Windows.Forms;
+
+namespace ZENLEREX.Win.Common
+{
+	/// <summary>
+	/// 提示窗口
+	/// </summary>
+	public class MessageWindow
+	{
+		public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+		{
+			return MessageBox.Show(text, caption, buttons, icon);
+		}
+	}
+}
