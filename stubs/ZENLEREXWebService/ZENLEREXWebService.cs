@@ -52,9 +52,10 @@ namespace ZENLEREX.WebService
 					outDataSet.Tables.Add(dtReturn);
 					return true;
 				case "Chhs_ProductCost_Insert":
+					sKjYearPeriod = KjYearPeriod(inDataSet);
 					foreach (DataRow dr in inDataSet.Tables["BaseSetDataTable"].Rows)
 					{
-						DataRow drProductIn = FindProductIn(KjYearPeriod(inDataSet), dr["WareHouseCode"].ToString(), dr["InventoryCode"].ToString());
+						DataRow drProductIn = FindProductIn(sKjYearPeriod, dr["WareHouseCode"].ToString(), dr["InventoryCode"].ToString());
 						if (drProductIn == null)
 						{
 							_Data.RejectChanges();

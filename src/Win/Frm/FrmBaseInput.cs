@@ -75,6 +75,8 @@ namespace ZENLEREX.Win.Frm
 			{
 				if (dr["StylesCode"].ToString() != stylesCode)
 					continue;
+				int iLeft = int.Parse(dr["Left"].ToString());
+				int iTop = int.Parse(dr["Top"].ToString());
 				Control c;
 				if (dr["ControlType"].ToString() == "GridInput")
 				{
@@ -87,13 +89,13 @@ namespace ZENLEREX.Win.Frm
 					((TextBox)c).ReadOnly = dr["ReadOnly"].ToString() == "true";
 					Label lblCaption = new Label();
 					lblCaption.Text = dr["Caption"].ToString();
-					lblCaption.Location = new Point(int.Parse(dr["Left"].ToString()) - 58, int.Parse(dr["Top"].ToString()) + 3);
+					lblCaption.Location = new Point(iLeft - 58, iTop + 3);
 					lblCaption.AutoSize = true;
 					Controls.Add(lblCaption);
 				}
 				c.Name = dr["ControlName"].ToString();
 				c.Tag = dr["Caption"].ToString();
-				c.Bounds = new Rectangle(int.Parse(dr["Left"].ToString()), int.Parse(dr["Top"].ToString()), int.Parse(dr["Width"].ToString()), int.Parse(dr["Height"].ToString()));
+				c.Bounds = new Rectangle(iLeft, iTop, int.Parse(dr["Width"].ToString()), int.Parse(dr["Height"].ToString()));
 				Controls.Add(c);
 				InputControls.Add(c);
 			}

@@ -71,9 +71,10 @@ namespace ZENLEREX.Win.Frm
 				{
 					GridInput grid = (GridInput)c;
 					grid.Row = 0;
-					DataTable dtTable1 = grid.GridDataSource.Clone();
+					DataTable dtGrid = grid.GridDataSource;
+					DataTable dtTable1 = dtGrid.Clone();
 					dtTable1.TableName = "Table1";
-					foreach (DataRow dr in grid.GridDataSource.Rows)
+					foreach (DataRow dr in dtGrid.Rows)
 						if (true.Equals(dr[grid.SelectColumnName]))
 							dtTable1.ImportRow(dr);
 					dsQueryCondition.Tables.Add(dtTable1);
