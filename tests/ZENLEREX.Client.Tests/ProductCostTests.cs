@@ -146,7 +146,7 @@ namespace ZENLEREX.Client.Tests
 			Wait(1000);
 			string[] files = Directory.GetFiles(pdfFolder);
 			Array.Sort(files, (a, b) => File.GetLastWriteTime(a).CompareTo(File.GetLastWriteTime(b)));
-			Process pdftotext = Process.Start(new ProcessStartInfo("pdftotext", "\"" + files[files.Length - 1] + "\" -") { RedirectStandardOutput = true, UseShellExecute = false });
+			Process pdftotext = Process.Start(new ProcessStartInfo("pdftotext", "\"" + files[files.Length - 1] + "\" -enc UTF-8 -") { RedirectStandardOutput = true, UseShellExecute = false, StandardOutputEncoding = System.Text.Encoding.UTF8 });
 			string text = pdftotext.StandardOutput.ReadToEnd();
 			Assert.Contains("产品成本调整", text);
 			Assert.Contains("存货名称", text);
