@@ -2,6 +2,7 @@
 // 这里在 System.Windows.Forms.DataGridView 上写一个可用的小网格，只含本项目调用的成员。
 // 行号同 C1：先是固定行（列标题），数据行从 Rows.Fixed 到 Rows.Count - 1。
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -36,6 +37,7 @@ namespace C1.Win.C1FlexGrid
 		private KeyActionEnum _KeyActionEnter;
 		private CellStyleCollection _Styles;
 		private RowCollection _Rows;
+		private ColumnCollection _Cols;
 		#endregion
 
 		public C1FlexGrid()
@@ -43,6 +45,7 @@ namespace C1.Win.C1FlexGrid
 			AllowUserToAddRows = false;
 			AllowUserToDeleteRows = false;
 			_Rows = new RowCollection(this);
+			_Cols = new ColumnCollection(this);
 		}
 
 		#region 公开属性
@@ -109,6 +112,10 @@ namespace C1.Win.C1FlexGrid
 		{
 			get{return _Rows;}
 		}
+		public ColumnCollection Cols
+		{
+			get{return _Cols;}
+		}
 		/// <summary>
 		/// 单元格内容，空格为 null
 		/// </summary>
@@ -127,6 +134,59 @@ namespace C1.Win.C1FlexGrid
 		{
 			EndEdit();
 			CurrentCell = null;
+		}
+
+		protected override void OnColumnAdded(DataGridViewColumnEventArgs e)
+		{
+			base.OnColumnAdded(e);
+			if (e.Column.CellTemplate is DataGridViewTextBoxCell)
+				e.Column.CellTemplate = new TextCell();
+		}
+		protected override void OnCellEndEdit(DataGridViewCellEventArgs e)
+		{
+			base.OnCellEndEdit(e);
+			OnAfterEdit(new RowColEventArgs(e.RowIndex + Rows.Fixed, e.ColumnIndex + Cols.Fixed));
+		}
+		/// <summary>
+		/// 用户编辑完一个单元格，派生类重写
+		/// </summary>
+		protected virtual void OnAfterEdit(RowColEventArgs e)
+		{
+		}
+	}
+
+	/// <summary>
+	/// 文本单元格：清空后值为 DBNull
+	/// </summary>
+	internal class TextCell : DataGridViewTextBoxCell
+	{
+		public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+		{
+			if (string.Empty.Equals(formattedValue))
+				return DBNull.Value;
+			return base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+		}
+	}
+
+	/// <summary>
+	/// 行列号（含固定行、列）
+	/// </summary>
+	public class RowColEventArgs : EventArgs
+	{
+		private int _Row;
+		private int _Col;
+		public RowColEventArgs(int row, int col)
+		{
+			_Row = row;
+			_Col = col;
+		}
+		public int Row
+		{
+			get{return _Row;}
+		}
+		public int Col
+		{
+			get{return _Col;}
 		}
 	}
 
@@ -152,22 +212,105 @@ namespace C1.Win.C1FlexGrid
 			get{return _Grid.RowCount + Fixed;}
 			set{if (_Grid.ColumnCount > 0) _Grid.RowCount = value - Fixed;}
 		}
+		/// <summary>
+		/// 数据行的行高
+		/// </summary>
+		public int DefaultSize
+		{
+			get{return _Grid.RowTemplate.Height;}
+			set{_Grid.RowTemplate.Height = value;}
+		}
 		public Row this[int index]
 		{
-			get{return new Row(((DataGridView)_Grid).Rows[index - Fixed]);}
+			get{return new Row(_Grid, index < Fixed ? null : ((DataGridView)_Grid).Rows[index - Fixed]);}
 		}
 	}
 
+	/// <summary>
+	/// 行：数据行，或固定行（列标题，此时 _Row 为 null）
+	/// </summary>
 	public class Row
 	{
+		private C1FlexGrid _Grid;
 		private DataGridViewRow _Row;
-		internal Row(DataGridViewRow row)
+		internal Row(C1FlexGrid grid, DataGridViewRow row)
 		{
+			_Grid = grid;
 			_Row = row;
 		}
 		public bool AllowEditing
 		{
 			get{return !_Row.ReadOnly;}
+		}
+		public int Height
+		{
+			get{return _Row == null ? _Grid.ColumnHeadersHeight : _Row.Height;}
+			set{if (_Row == null) _Grid.ColumnHeadersHeight = value; else _Row.Height = value;}
+		}
+	}
+
+	/// <summary>
+	/// 列集合，第 0 列为固定列（行标题）
+	/// </summary>
+	public class ColumnCollection
+	{
+		private C1FlexGrid _Grid;
+		internal ColumnCollection(C1FlexGrid grid)
+		{
+			_Grid = grid;
+		}
+		public int Fixed
+		{
+			get{return 1;}
+		}
+		public int Count
+		{
+			get{return _Grid.ColumnCount + Fixed;}
+		}
+		public Column this[int index]
+		{
+			get{return new Column(_Grid.Columns[index - Fixed]);}
+		}
+		public Column this[string columnName]
+		{
+			get{return new Column(_Grid.Columns[columnName]);}
+		}
+		public bool Contains(string columnName)
+		{
+			return _Grid.Columns.Contains(columnName);
+		}
+	}
+
+	public class Column
+	{
+		private DataGridViewColumn _Column;
+		internal Column(DataGridViewColumn column)
+		{
+			_Column = column;
+		}
+		public string Name
+		{
+			get{return _Column.Name;}
+		}
+		public string Caption
+		{
+			get{return _Column.HeaderText;}
+			set{_Column.HeaderText = value;}
+		}
+		public int Width
+		{
+			get{return _Column.Width;}
+			set{_Column.Width = value;}
+		}
+		public bool Visible
+		{
+			get{return _Column.Visible;}
+			set{_Column.Visible = value;}
+		}
+		public bool AllowEditing
+		{
+			get{return !_Column.ReadOnly;}
+			set{_Column.ReadOnly = !value;}
 		}
 	}
 }

@@ -27,6 +27,13 @@ namespace ZENLEREX.Client.Tests
 			int row = FindRow(grid, "InventoryCode", "CP005");
 			Assert.Equal(1.8533m, grid[row, "FactPrice"]);
 			Assert.Equal(0.01m, grid[row, "DiffMoney"]);
+			//清空金额：单价、差异随之清空
+			Edit(grid, row, "FactInMoney", "");
+			Assert.Null(grid[row, "FactPrice"]);
+			Assert.Null(grid[row, "DiffMoney"]);
+			//放弃：以同一查询条件重新浏览
+			ClickTool(bill, "QuitButton");
+			Assert.Equal(1.8533m, grid[FindRow(grid, "InventoryCode", "CP005"), "FactPrice"]);
 		}
 
 		[Fact]

@@ -92,6 +92,10 @@ namespace ZENLEREX.Client.Tests
 			grid[row, "FactInQuantity"] = 0m;
 			Edit(grid, row, "FactInMoney", "5");
 			Assert.Null(grid[row, "FactPrice"]);
+			//差异仍在时清空金额
+			grid[row, "FactInQuantity"] = 250m;
+			Edit(grid, row, "FactInMoney", "");
+			Assert.Null(grid[row, "DiffMoney"]);
 		}
 
 		[Fact]

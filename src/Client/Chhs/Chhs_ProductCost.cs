@@ -591,7 +591,7 @@ namespace ZENLEREX.Client.Chhs
                     decBaseQuantity1 = decimal.Parse(gridInputAddRow[iRow, "FactInMoney"].ToString());
                 decimal decBaseQuantity2 = new decimal(0);
                 if (gridInputAddRow[iRow, "DiffMoney"] != null)
-                    decBaseQuantity2 = decimal.Parse(gridInputAddRow[iRow, "FactInMoney"].ToString());
+                    decBaseQuantity2 = decimal.Parse(gridInputAddRow[iRow, "DiffMoney"].ToString());
                 if (decBaseQuantity == 0)
                 {
                     gridInputAddRow[iRow, "FactPrice"] = null;

@@ -377,8 +377,8 @@ namespace ZENLEREX.Client.Chhs
 			DataSet ExtantDataSet=null;
 			AccessDataSet DataSetClass=new AccessDataSet();
 			DataSet dsQuery = DataSetClass.CreatInDataSet(this.ServerQueryOperationObjectCode);
-			dsQuery.Tables.Add(this.QueryCondition);
-			dsQuery.Tables.Add(Table1);
+			dsQuery.Tables.Add(this.QueryCondition.Copy());
+			dsQuery.Tables.Add(Table1.Copy());
 			if( StaticVariable.sZENLEREXWebService.Execute(dsQuery,ref ExtantDataSet) == true ) 
 			{
 				GridInput _inputGrid=(GridInput)FindControl(GridInputName);
@@ -536,7 +536,7 @@ namespace ZENLEREX.Client.Chhs
 				
 				decimal DiffMoney = new decimal(0);//差异类型
 				if(_GridInput[iRow,"DiffMoney"] != null)
-					DiffMoney = decimal.Parse(_GridInput[iRow,"FactInMoney"].ToString());
+					DiffMoney = decimal.Parse(_GridInput[iRow,"DiffMoney"].ToString());
 				
 				if(FactInQuantity == 0)
 				{

@@ -4,6 +4,7 @@ using System.Data;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
 using ZENLEREX.Win.Common;
 using ZENLEREX.Win.UserControl;
 
@@ -203,11 +204,12 @@ namespace ZENLEREX.Win.Frm
 		private void PrintGridLine(PrintPageEventArgs e, int iRow, float fTop)
 		{
 			float fLeft = e.MarginBounds.Left;
-			foreach (DataGridViewColumn dc in _PrintGrid.Columns)
+			for (int i = _PrintGrid.Cols.Fixed; i < _PrintGrid.Cols.Count; i++)
 			{
+				Column dc = _PrintGrid.Cols[i];
 				if (!dc.Visible)
 					continue;
-				object oText = iRow < 0 ? dc.HeaderText : _PrintGrid[iRow + _PrintGrid.Rows.Fixed, dc.Name];
+				object oText = iRow < 0 ? dc.Caption : _PrintGrid[iRow + _PrintGrid.Rows.Fixed, dc.Name];
 				e.Graphics.DrawString(Convert.ToString(oText), Font, Brushes.Black, fLeft, fTop);
 				fLeft += dc.Width;
 			}

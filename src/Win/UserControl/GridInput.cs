@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Drawing;
-using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using ZENLEREX.Win.Common;
 
@@ -183,16 +182,16 @@ namespace ZENLEREX.Win.UserControl
 		/// </summary>
 		public int RowHeigth
 		{
-			get{return RowTemplate.Height;}
-			set{RowTemplate.Height = value;}
+			get{return Rows.DefaultSize;}
+			set{Rows.DefaultSize = value;}
 		}
 		/// <summary>
 		/// 固定行高
 		/// </summary>
 		public int FixedRowHeigth
 		{
-			get{return ColumnHeadersHeight;}
-			set{ColumnHeadersHeight = value;}
+			get{return Rows[0].Height;}
+			set{Rows[0].Height = value;}
 		}
 		/// <summary>
 		/// 有数据的行数
@@ -231,28 +230,28 @@ namespace ZENLEREX.Win.UserControl
 		#region 按外观设置显示列
 		private void SetColumnsStyles()
 		{
-			foreach (DataGridViewColumn dc in Columns)
-				dc.Visible = false;
-			if (ShowSelectColumn && Columns.Contains(SelectColumnName))
-				ShowColumn(Columns[SelectColumnName], "选择", 40, true);
+			for (int i = Cols.Fixed; i < Cols.Count; i++)
+				Cols[i].Visible = false;
+			if (ShowSelectColumn && Cols.Contains(SelectColumnName))
+				ShowColumn(Cols[SelectColumnName], "选择", 40, true);
 			foreach (DataRow dr in StaticVariable.StylesDataSet.Tables["GridColumn"].Rows)
-				if (dr["StylesCode"].ToString() == GridStylesCode && Columns.Contains(dr["ColumnName"].ToString()))
-					ShowColumn(Columns[dr["ColumnName"].ToString()], dr["Caption"].ToString(), int.Parse(dr["Width"].ToString()), dr["Editable"].ToString() == "true");
+				if (dr["StylesCode"].ToString() == GridStylesCode && Cols.Contains(dr["ColumnName"].ToString()))
+					ShowColumn(Cols[dr["ColumnName"].ToString()], dr["Caption"].ToString(), int.Parse(dr["Width"].ToString()), dr["Editable"].ToString() == "true");
 		}
-		private void ShowColumn(DataGridViewColumn dc, string sCaption, int iWidth, bool bEditable)
+		private void ShowColumn(Column dc, string sCaption, int iWidth, bool bEditable)
 		{
 			dc.Visible = true;
-			dc.HeaderText = sCaption;
+			dc.Caption = sCaption;
 			dc.Width = iWidth;
-			dc.ReadOnly = !bEditable;
+			dc.AllowEditing = bEditable;
 		}
 		#endregion
 
-		protected override void OnCellEndEdit(DataGridViewCellEventArgs e)
+		protected override void OnAfterEdit(RowColEventArgs e)
 		{
-			base.OnCellEndEdit(e);
+			base.OnAfterEdit(e);
 			if (CellEditChange != null)
-				CellEditChange(this, new RowChangeEventArgs(e.RowIndex + Rows.Fixed, Columns[e.ColumnIndex].Name));
+				CellEditChange(this, new RowChangeEventArgs(e.Row, Cols[e.Col].Name));
 		}
 	}
 }
