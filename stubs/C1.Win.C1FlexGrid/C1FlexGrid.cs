@@ -100,8 +100,8 @@ namespace C1.Win.C1FlexGrid
 		/// </summary>
 		public int Col
 		{
-			get{return CurrentCellAddress.X + 1;}
-			set{if (value < 1) LeaveCell();}
+			get{return CurrentCellAddress.X + Cols.Fixed;}
+			set{if (value < Cols.Fixed) LeaveCell();}
 		}
 		public int RowSel
 		{
