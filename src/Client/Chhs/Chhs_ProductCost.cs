@@ -408,16 +408,16 @@ namespace ZENLEREX.Client.Chhs
 		public void QueryOperation()
 		{
 			iShowFlag=1;
-            Chhs_ProductCostQc ProductCostcQc = new Chhs_ProductCostQc();
-            ProductCostcQc.ShowDialog();
-            if (ProductCostcQc.QueryCondition != null)
+            Chhs_ProductCostQc ProductCostQc = new Chhs_ProductCostQc();
+            ProductCostQc.ShowDialog();
+            if (ProductCostQc.QueryCondition != null)
 			{
 				//组WebService
 				AccessDataSet MyAccess=new AccessDataSet();
 				DataSet MyDataSet=MyAccess.CreatInDataSet(ServerQueryOperationObjectCode);
 				//获得查询条件表内容
-                dtQueryCondition = ProductCostcQc.QueryCondition.Tables["QueryCondition"].Copy();
-                dtTable = ProductCostcQc.QueryCondition.Tables["Table1"].Copy();
+                dtQueryCondition = ProductCostQc.QueryCondition.Tables["QueryCondition"].Copy();
+                dtTable = ProductCostQc.QueryCondition.Tables["Table1"].Copy();
 				//组表
 				MyDataSet.Tables.Add(dtQueryCondition);
                 MyDataSet.Tables.Add(dtTable);
@@ -567,9 +567,9 @@ namespace ZENLEREX.Client.Chhs
 				if(gridInputAddRow[iRow,"FactPrice"]!=null)
 					decBaseUnitPrice=decimal.Parse(gridInputAddRow[iRow,"FactPrice"].ToString());
 				//计算应认金额
-                decimal decBasePrice = CommonFunction.MoneyDeci(decBaseQuantity * decBaseUnitPrice);
-				if(decBasePrice!=0)
-					gridInputAddRow[iRow,"FactInMoney"]=decBasePrice;
+                decimal decBaseMoney = CommonFunction.MoneyDeci(decBaseQuantity * decBaseUnitPrice);
+				if(decBaseMoney!=0)
+					gridInputAddRow[iRow,"FactInMoney"]=decBaseMoney;
 				else
 					gridInputAddRow[iRow,"FactInMoney"]=null;
 				
@@ -586,12 +586,12 @@ namespace ZENLEREX.Client.Chhs
                 if (gridInputAddRow[iRow, "FactInQuantity"] != null)
                     decBaseQuantity = decimal.Parse(gridInputAddRow[iRow, "FactInQuantity"].ToString());
                 //订货金额
-                decimal decBaseQuantity1 = new decimal(0);
+                decimal decBaseMoney = new decimal(0);
                 if (gridInputAddRow[iRow, "FactInMoney"] != null)
-                    decBaseQuantity1 = decimal.Parse(gridInputAddRow[iRow, "FactInMoney"].ToString());
-                decimal decBaseQuantity2 = new decimal(0);
+                    decBaseMoney = decimal.Parse(gridInputAddRow[iRow, "FactInMoney"].ToString());
+                decimal decDiffMoney = new decimal(0);
                 if (gridInputAddRow[iRow, "DiffMoney"] != null)
-                    decBaseQuantity2 = decimal.Parse(gridInputAddRow[iRow, "DiffMoney"].ToString());
+                    decDiffMoney = decimal.Parse(gridInputAddRow[iRow, "DiffMoney"].ToString());
                 if (decBaseQuantity == 0)
                 {
                     gridInputAddRow[iRow, "FactPrice"] = null;
@@ -599,16 +599,16 @@ namespace ZENLEREX.Client.Chhs
 
                 else
                 {
-                    decimal decBaseUnitPrice = CommonFunction.UnitPriceDeci(decBaseQuantity1 / decBaseQuantity);
+                    decimal decBaseUnitPrice = CommonFunction.UnitPriceDeci(decBaseMoney / decBaseQuantity);
 
-                    decBaseQuantity2=decBaseQuantity1-CommonFunction.MoneyDeci(decBaseUnitPrice * decBaseQuantity);
+                    decDiffMoney=decBaseMoney-CommonFunction.MoneyDeci(decBaseUnitPrice * decBaseQuantity);
 
                     if (decBaseUnitPrice != 0)
                         gridInputAddRow[iRow, "FactPrice"] = decBaseUnitPrice;
                     else
                         gridInputAddRow[iRow, "FactPrice"] = null;
-                    if (decBaseQuantity2 != 0)
-                        gridInputAddRow[iRow, "DiffMoney"] = decBaseQuantity2;
+                    if (decDiffMoney != 0)
+                        gridInputAddRow[iRow, "DiffMoney"] = decDiffMoney;
                     else
                         gridInputAddRow[iRow, "DiffMoney"] = null;
                     
