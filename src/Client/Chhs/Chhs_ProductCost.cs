@@ -495,17 +495,11 @@ namespace ZENLEREX.Client.Chhs
                 AccessDataSet MyAccess = new AccessDataSet();
                 //创建本事件所需要的数据集
                 DataSet objDataSet = MyAccess.CreatInDataSet(ServerUpdateOperationObjectCode);
-                //组查询条件
-                DataTable dtQueryCondition = this.dtQueryCondition.Copy();
-
                 //增加查询条件到数据集中
-                objDataSet.Tables.Add(dtQueryCondition);
-                DataTable MyKeyTable = this.dtTable.Copy();
+                objDataSet.Tables.Add(this.dtQueryCondition.Copy());
                 //接收事件的数据
-                objDataSet.Tables.Add(MyKeyTable);
-                DataTable dtDifferWorkIn = gridInputAddRow.GridDataSource.Copy();
-
-                objDataSet.Tables.Add(dtDifferWorkIn);
+                objDataSet.Tables.Add(this.dtTable.Copy());
+                objDataSet.Tables.Add(gridInputAddRow.GridDataSource.Copy());
                 DataSet ReturnDataSet = null;
                 if (StaticVariable.sZENLEREXWebService.Execute(objDataSet, ref ReturnDataSet))
                 {
