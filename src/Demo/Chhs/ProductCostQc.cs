@@ -94,7 +94,7 @@ namespace ZENLEREX.Client.Chhs
 			this.Name = "Chhs_ProductCostQc";
 			this.StateExplain = false;
 			this.Text = "产品成本调整查询条件";
-			this.Load += new System.EventHandler(this.Chhs_ProductCost_Load);
+			this.Load += new System.EventHandler(this.Chhs_ProductCostQc_Load);
 			this.Controls.SetChildIndex(this.AllClearButton, 0);
 			this.Controls.SetChildIndex(this.AllSelectButton, 0);
 			this.Controls.SetChildIndex(this.DefaultButton, 0);
@@ -116,7 +116,7 @@ namespace ZENLEREX.Client.Chhs
 				Close();
 			}
 		}
-		private void Chhs_ProductCost_Load(object sender, System.EventArgs e)
+		private void Chhs_ProductCostQc_Load(object sender, System.EventArgs e)
 		{
 			RefreshGrid();
 		}
@@ -156,9 +156,7 @@ namespace ZENLEREX.Client.Chhs
 		{
 			GridInput _GridInput=(GridInput)FindControl("Grid");
 			
-			int r1=_GridInput.Rows.Count;
-			int r2=_GridInput.Rows.Fixed;
-			for(int i=r2;i<r1;i++)
+			for(int i=_GridInput.Rows.Fixed;i<_GridInput.Rows.Count;i++)
 			{
 				if(!_GridInput.Rows[i].AllowEditing)
 				{
@@ -172,9 +170,7 @@ namespace ZENLEREX.Client.Chhs
 		{
 			GridInput _GridInput=(GridInput)FindControl("Grid");
 			
-			int r1=_GridInput.Rows.Count;
-			int r2=_GridInput.Rows.Fixed;
-			for(int i=r2;i<r1;i++)
+			for(int i=_GridInput.Rows.Fixed;i<_GridInput.Rows.Count;i++)
 			{
 				if(!_GridInput.Rows[i].AllowEditing)
 				{
