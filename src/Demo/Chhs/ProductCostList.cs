@@ -321,11 +321,8 @@ namespace ZENLEREX.Client.Chhs
 			GridInput _inputGrid=(GridInput)FindControl(GridInputName);
 			_inputGrid.RowSel=0;
 
-			DataTable dt2 = this.QueryCondition.Copy();
-			DataTable dt1 = this.Table1.Copy();
-			
-			ds.Tables.Add(dt2);
-			ds.Tables.Add(dt1);
+			ds.Tables.Add(this.QueryCondition.Copy());
+			ds.Tables.Add(this.Table1.Copy());
 
 			if (SaveOperation(this.ServerInsertOperationObjectCode,ds,ref Extant))
 				iSaveFlag = 0;
@@ -340,13 +337,12 @@ namespace ZENLEREX.Client.Chhs
 			if(QueryCondition != null)
 			{
 				BrowseOperation();
-				UptateInputControlStateData();
+				UpdateInputControlStateData();
 			}
 		}
 
 		private void QueryButtonOperation(bool bShowDialog)
 		{
-			GridInput _inputGrid=(GridInput)FindControl(GridInputName);
 			if(bShowDialog)
 			{
 				iShowFlag = 1;
@@ -361,7 +357,7 @@ namespace ZENLEREX.Client.Chhs
 					if(QueryCondition != null)
 					{
 						BrowseOperation();
-						UptateInputControlStateData();
+						UpdateInputControlStateData();
 					}
 				}
 			}
@@ -399,13 +395,11 @@ namespace ZENLEREX.Client.Chhs
 			}
 		}
 
-		private void UptateInputControlStateData()
+		private void UpdateInputControlStateData()
 		{
 			GridInput _inputGrid=(GridInput)FindControl(GridInputName);
 
-			int i1=_inputGrid.Rows.Fixed;
-			int i2=_inputGrid.AvailabilityDataRows+_inputGrid.Rows.Fixed;
-			for(int i = i1; i < i2; i++)
+			for(int i = _inputGrid.Rows.Fixed; i < _inputGrid.Rows.Count; i++)
 			{
 				ChangeGridRowCol(_inputGrid,i,"FactInMoney");
 			}
@@ -422,7 +416,7 @@ namespace ZENLEREX.Client.Chhs
 			{
 				case "AddButton":
 					OperationState = 0;
-					UptateInputControlStateData();
+					UpdateInputControlStateData();
 					break;
 				case "QuitButton":
 					QuitButtonOperation();
